@@ -45,10 +45,12 @@ public class ChooseLevelControl : MonoBehaviour {
 	void OnEnable()
 	{
 		b_Goback.OnClick += StartSurface;
+		prePage.OnClick += ShowPrePage;
 	}
 	void OnDisable()
 	{
 		b_Goback.OnClick -= StartSurface;
+		prePage.OnClick -= ShowPrePage;
 	}
 	
 

@@ -34,7 +34,6 @@ public class DisplayWidgetsControl : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		carTarget = GameObject.Find("Car").GetComponent<Car>();
-		PlayerPrefs.SetInt("Display", -1);
 		if(PlayerPrefs.GetInt("Display", -1) == 1)
 		{
 			Destroy(this.gameObject);
