@@ -163,8 +163,9 @@ public static class Host
 		{
 			case "load": Application.LoadLevel(w[1]); break;
 			case "frames":
+				float dt = w.Length > 2 ? float.Parse(w[2]) : 0.02f;
 				for (int i = int.Parse(w[1]); i > 0; i--)
-					Engine.Frame(w.Length > 2 ? float.Parse(w[2]) : 0.02f);
+					Engine.Frame(dt);
 				break;
 			case "press": Find(w, 0).GetComponent<tk2dButton>().Press(); break;
 			case "release": Find(w, 0).GetComponent<tk2dButton>().Release(); break;
