@@ -70,7 +70,7 @@ public class ChooseLevelControl : MonoBehaviour {
 		int iLockIndex = PlayerPrefs.GetInt("Lock", 1);
 		for(int i = 0; i < iLockIndex; i ++)
 		{
-			(pageLock[i] as GameObject).transform.localScale = new Vector3(0,0,0);
+			pageLock[i].transform.localScale = new Vector3(0,0,0);
 		}
 
 		if(GameData.chooseLevelPage!= 0)
@@ -81,7 +81,7 @@ public class ChooseLevelControl : MonoBehaviour {
 			if(GameData.chooseLevelPage > 10)
 			{
 				JumpPage(GameData.chooseLevelPage-10);
-				(pageLock[GameData.chooseLevelPage - 10] as GameObject).GetComponent<PageLockWidgetControl>().UnLockPage();
+				pageLock[GameData.chooseLevelPage - 10].GetComponent<PageLockWidgetControl>().UnLockPage();
 				PlayerPrefs.SetInt ("Lock", GameData.chooseLevelPage - 10 + 1);
 				gradeTextMesh.text = "0/30";
 				gradeTextMesh.Commit();
@@ -300,7 +300,7 @@ public class ChooseLevelControl : MonoBehaviour {
 				Debug.Log("Unlock " + currentPage.ToString());
 			if(PlayerPrefs.GetInt("Lock", 1) == currentPage)
 			{
-				(pageLock[currentPage ]as GameObject).GetComponent<PageLockWidgetControl>().UnLockPage();
+				pageLock[currentPage].GetComponent<PageLockWidgetControl>().UnLockPage();
 				PlayerPrefs.SetInt ("Lock", currentPage + 1);
 			}
 			
