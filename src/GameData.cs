@@ -20,7 +20,7 @@ public class GameData : MonoBehaviour {
 	/// </summary>
 	public static int chooseLevelPage = 0;
 	public static int[] grades = new int[50];
-	public static bool isEnglisgVersion = false;
+	public static bool isEnglishVersion = false;
 	public static GameObject loadingPlayerPrefs;
 	public static bool firstLoad = true;
 	
@@ -88,12 +88,12 @@ public class GameData : MonoBehaviour {
 	{
 		if(Application.systemLanguage == SystemLanguage.English)
 		{
-			isEnglisgVersion = true;
+			isEnglishVersion = true;
 			Debug.Log("English System Language");
 		}
 		else
 		{
-			isEnglisgVersion = false;
+			isEnglishVersion = false;
 			Debug.Log("Chinese System Language");
 		}
 	}

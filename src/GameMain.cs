@@ -42,8 +42,8 @@ public class GameMain : MonoBehaviour {
 		carTarget.rigidbody.centerOfMass = new Vector3(carTarget.rigidbody.centerOfMass.x,-1,carTarget.rigidbody.centerOfMass.z);
 		gasButton.ButtonUpEvent += OnGasUp;
 		gasButton.ButtonDownEvent += OnGasDown;
-		breakeButton.ButtonUpEvent += OnBreakUp;
-		breakeButton.ButtonDownEvent += OnBreakDown;
+		breakeButton.ButtonUpEvent += OnBrakeUp;
+		breakeButton.ButtonDownEvent += OnBrakeDown;
 		changeViewButton.OnClick += ChangeView;
 		stopButton.OnToggle += StopGame;
 		// Controls sit at 0.6 alpha when idle and full alpha while pressed.
@@ -115,7 +115,7 @@ public class GameMain : MonoBehaviour {
 		}
 	}
 	
-	void OnGasDown(tk2dButton soure)
+	void OnGasDown(tk2dButton source)
 	{
 		gasButton.GetComponent<tk2dSprite>().color = new Color(1,1,1,1);
 		int temp = 1;
@@ -132,21 +132,21 @@ public class GameMain : MonoBehaviour {
 			isMotoSoundPlaying = true;
 		}
 	}
-	void OnGasUp(tk2dButton soure)
+	void OnGasUp(tk2dButton source)
 	{
 		gasButton.GetComponent<tk2dSprite>().color = new Color(1,1,1,0.6f);
 		carTarget.wfr.motorTorque = 0;
 		carTarget.wfl.motorTorque = 0;
 	}
 	
-	void OnBreakDown(tk2dButton soure)
+	void OnBrakeDown(tk2dButton source)
 	{
 		// 100 is the held-brake torque. Update compares against 100 to light the brake lights, so
 		// both values must match.
 		carTarget.nowCarBreakToque = 100;
 		breakeButton.GetComponent<tk2dSprite>().color = new Color(1,1,1,1);
 	}
-	void OnBreakUp(tk2dButton soure)
+	void OnBrakeUp(tk2dButton source)
 	{
 		carTarget.nowCarBreakToque = carTarget.carBreakToque;
 		breakeButton.GetComponent<tk2dSprite>().color = new Color(1,1,1,0.6f);

@@ -19,13 +19,13 @@ public class GameOverMenu : MonoBehaviour {
 	
 	void OnEnable()
 	{
-		backButton.OnClick += LoadStartSuiface;
+		backButton.OnClick += LoadStartSurface;
 		moreButton.OnClick += GameData.OnMoreGame;
 		radioButton.OnClick += GameData.OnRate;
 	}
 	void OnDisable()
 	{
-		backButton.OnClick -= LoadStartSuiface;
+		backButton.OnClick -= LoadStartSurface;
 		moreButton.OnClick -= GameData.OnMoreGame;
 		radioButton.OnClick -= GameData.OnRate;
 	}
@@ -37,7 +37,7 @@ public class GameOverMenu : MonoBehaviour {
 		GameData.chooseLevelPage = 0;
 		Application.LoadLevel("ChooseLevel");
 	}
-	void LoadStartSuiface()
+	void LoadStartSurface()
 	{
 		GameData.CloseBannerAd();
 		Application.LoadLevel("StartSurface");
@@ -47,10 +47,10 @@ public class GameOverMenu : MonoBehaviour {
 	void Start () {
 		// Hidden by zero x/y scale until Show.
 		transform.localScale = new Vector3(0,0,1);
-		resetButton.OnClick += OnReSet;
+		resetButton.OnClick += OnReset;
 	}
 	
-	void OnReSet()
+	void OnReset()
 	{
 		GameData.Reset();
 		// Reloads the current scene. Reset runs first because static flags persist.

@@ -49,9 +49,9 @@ public class GameDataTests
 	{
 		CultureInfo.CurrentUICulture = new CultureInfo("zh-CN");
 		GameData.FreshLanguage();
-		Assert.False(GameData.isEnglisgVersion);
+		Assert.False(GameData.isEnglishVersion);
 		CultureInfo.CurrentUICulture = new CultureInfo("en-US");
 		GameData.FreshLanguage();
-		Assert.True(GameData.isEnglisgVersion);
+		Assert.True(GameData.isEnglishVersion);
 	}
 }
