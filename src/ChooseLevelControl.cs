@@ -10,7 +10,7 @@ public class ChooseLevelControl : MonoBehaviour {
 
 	private int currentPage = 0;
 	
-	private float deltaTime = 0.5f;
+	private float moveTime = 0.5f;
 	
 	private Vector3 begin;
 	private int interval = 50;
@@ -26,11 +26,11 @@ public class ChooseLevelControl : MonoBehaviour {
 	public tk2dUIItem prePage;
 	
 	/// <summary>
-	/// Upx and downy are given for an 800x480 layout and rescaled in Start. For example, a
-	/// 1600-wide screen gives Upx = 1600 * 625 / 800 = 1250.
+	/// cornerX and cornerY are given for an 800x480 layout and rescaled in Start. For example, a
+	/// 1600-wide screen gives cornerX = 1600 * 625 / 800 = 1250.
 	/// </summary>
-	private float Upx =  625f;
-	private float downy = 50;
+	private float cornerX =  625f;
+	private float cornerY = 50;
 
 	public GameObject loadingPlayerPrefs;
 	public GameObject pageLockTooltipPrefs;
@@ -61,14 +61,14 @@ public class ChooseLevelControl : MonoBehaviour {
 	}
 	
 	void Start () {
-		Upx = Screen.width *(Upx / 800);
-		downy = Screen.height * (downy / 480);
+		cornerX = Screen.width *(cornerX / 800);
+		cornerY = Screen.height * (cornerY / 480);
 		GameData.ShowBannerAd();
 		GameData.FreshLanguage();
 		// "Lock" defaults to 1, so page 0 always starts without its lock overlay. pageLock needs
 		// at least "Lock" entries.
-		int iLockIndex = PlayerPrefs.GetInt("Lock", 1);
-		for(int i = 0; i < iLockIndex; i ++)
+		int unlockedPages = PlayerPrefs.GetInt("Lock", 1);
+		for(int i = 0; i < unlockedPages; i ++)
 		{
 			pageLock[i].transform.localScale = new Vector3(0,0,0);
 		}
@@ -114,8 +114,8 @@ public class ChooseLevelControl : MonoBehaviour {
 			if(Input.GetTouch(0).phase == TouchPhase.Stationary)
 			{
 				// Unity screen coordinates start at the bottom-left, so this skips only the
-				// bottom-right corner (x >= Upx and y <= downy).
-				if(begin.x < Upx || begin.y > downy)
+				// bottom-right corner (x >= cornerX and y <= cornerY).
+				if(begin.x < cornerX || begin.y > cornerY)
 				{
 					// CountPageGrades(-1) returns 50, so page 0 never shows the tooltip. A page
 					// with no grades returns -1, which counts as locked.
@@ -145,7 +145,7 @@ public class ChooseLevelControl : MonoBehaviour {
 					else
 					{
 						// Swiping back past the first page only plays a bounce.
-						iTween.MoveFrom(pages[currentPage],new Vector3(0.5f,0,0),deltaTime);
+						iTween.MoveFrom(pages[currentPage],new Vector3(0.5f,0,0),moveTime);
 					}
 					// Steps begin toward the release point until the gap is within interval, so
 					// the opposite-direction check below cannot also fire. For example, a 130 px
@@ -164,7 +164,7 @@ public class ChooseLevelControl : MonoBehaviour {
 					}
 					else
 					{
-						iTween.MoveFrom(pages[currentPage],new Vector3(-0.5f,0,0),deltaTime);
+						iTween.MoveFrom(pages[currentPage],new Vector3(-0.5f,0,0),moveTime);
 					}
 					while(Input.GetTouch(0).position.x - begin.x < -interval)
 					{
@@ -188,7 +188,7 @@ public class ChooseLevelControl : MonoBehaviour {
 				}
 				else
 				{
-					iTween.MoveFrom(pages[currentPage],new Vector3(0.5f,0,0),deltaTime);
+					iTween.MoveFrom(pages[currentPage],new Vector3(0.5f,0,0),moveTime);
 				}
 			}
 			if(Input.mousePosition.x - begin.x < -interval)
@@ -199,14 +199,14 @@ public class ChooseLevelControl : MonoBehaviour {
 				}
 				else
 				{
-					iTween.MoveFrom(pages[currentPage],new Vector3(-0.5f,0,0),deltaTime);
+					iTween.MoveFrom(pages[currentPage],new Vector3(-0.5f,0,0),moveTime);
 				}
 			}
 			
 			// A press and release less than 10 px apart counts as a tap, not a swipe.
 			if(Vector3.Distance(begin,Input.mousePosition) < 10)
 			{
-				if(begin.x < Upx || begin.y > downy)
+				if(begin.x < cornerX || begin.y > cornerY)
 				{
 					if(GameData.CountPageGrades(currentPage-1) < 25)
 					{
@@ -240,11 +240,11 @@ public class ChooseLevelControl : MonoBehaviour {
 		{
 			return;
 		}
-		iTween.MoveTo(pages[currentPage],new Vector3(pageInterval,0,0),deltaTime);
+		iTween.MoveTo(pages[currentPage],new Vector3(pageInterval,0,0),moveTime);
 		dots[currentPage].spriteId = dots[currentPage].GetSpriteIdByName("DarkDot");
 		currentPage --;
 		dots[currentPage].spriteId = dots[currentPage].GetSpriteIdByName("LightDot");
-		iTween.MoveTo(pages[currentPage],new Vector3(0,0,0),deltaTime);
+		iTween.MoveTo(pages[currentPage],new Vector3(0,0,0),moveTime);
 		FreshTextMesh();
 	}
 	
@@ -270,11 +270,11 @@ public class ChooseLevelControl : MonoBehaviour {
 	
 	public void JumpPage(int index)
 	{
-		iTween.MoveTo(pages[currentPage],new Vector3(pageInterval,0,0),deltaTime);
+		iTween.MoveTo(pages[currentPage],new Vector3(pageInterval,0,0),moveTime);
 		dots[currentPage].spriteId = dots[currentPage].GetSpriteIdByName("DarkDot");
 		currentPage = index;
 		dots[currentPage].spriteId = dots[currentPage].GetSpriteIdByName("LightDot");
-		iTween.MoveTo(pages[currentPage],new Vector3(0,0,0),deltaTime);
+		iTween.MoveTo(pages[currentPage],new Vector3(0,0,0),moveTime);
 		FreshTextMesh();
 	}
 	
@@ -285,11 +285,11 @@ public class ChooseLevelControl : MonoBehaviour {
 		{
 			return;
 		}
-		iTween.MoveTo(pages[currentPage],new Vector3(-pageInterval,0,0),deltaTime);	
+		iTween.MoveTo(pages[currentPage],new Vector3(-pageInterval,0,0),moveTime);	
 		dots[currentPage].spriteId = dots[currentPage].GetSpriteIdByName("DarkDot");
 		currentPage ++;
 		dots[currentPage].spriteId = dots[currentPage].GetSpriteIdByName("LightDot");
-		iTween.MoveTo(pages[currentPage],new Vector3(0,0,0),deltaTime);	
+		iTween.MoveTo(pages[currentPage],new Vector3(0,0,0),moveTime);	
 		FreshTextMesh();
 		Debug.Log("Next Level" + (currentPage * 10));
 	
@@ -333,14 +333,14 @@ public class ChooseLevelControl : MonoBehaviour {
 	/// </summary>
 	int GetCurrentPage()
 	{
-		float max = Mathf.Abs(pages[0].transform.position.x);
+		float minDistance = Mathf.Abs(pages[0].transform.position.x);
 		int index = 0;
 		for(int i = 1; i < pages.Length; i++)
 		{
-			if(max > Mathf.Abs(pages[i].transform.position.x))
+			if(minDistance > Mathf.Abs(pages[i].transform.position.x))
 			{
 				index = i;
-				max = Mathf.Abs(pages[i].transform.position.x);
+				minDistance = Mathf.Abs(pages[i].transform.position.x);
 			}
 		}
 		return index;

@@ -69,19 +69,19 @@ public class GameData : MonoBehaviour {
 	/// </summary>
 	public static int CountPageGrades(int pageIndex)
 	{
-		int grades = 0;
-		bool isFindGrade = true;
+		int total = 0;
+		bool noGradeFound = true;
 		if(pageIndex < 0)
 			return 50;
 		for(int i =pageIndex * 10; i < pageIndex * 10 + 10; i ++)
 		{
-			int temp = PlayerPrefs.GetInt("Level" + (i+1).ToString(), -1);
-			if(temp > -1){
-				grades += temp;
-				isFindGrade = false;
+			int grade = PlayerPrefs.GetInt("Level" + (i+1).ToString(), -1);
+			if(grade > -1){
+				total += grade;
+				noGradeFound = false;
 			}
 		}
-		return isFindGrade == true ? -1:grades;
+		return noGradeFound == true ? -1:total;
 	}
 	
 	public static void FreshLanguage()

@@ -118,14 +118,14 @@ public class GameMain : MonoBehaviour {
 	void OnGasDown(tk2dButton source)
 	{
 		gasButton.GetComponent<tk2dSprite>().color = new Color(1,1,1,1);
-		int temp = 1;
+		int direction = 1;
 		// With the toggle off, torque is negative and the car drives in reverse.
 		if(TierodButton.IsOn == false)
 		{
-			temp = -1;
+			direction = -1;
 		}
-			carTarget.wfr.motorTorque = temp * carTarget.maxMoto;
-			carTarget.wfl.motorTorque = temp * carTarget.maxMoto;
+			carTarget.wfr.motorTorque = direction * carTarget.maxMoto;
+			carTarget.wfl.motorTorque = direction * carTarget.maxMoto;
 		if(isMotoSoundPlaying == false)
 		{
 			carTarget.motoSound.Play();

@@ -103,9 +103,9 @@ public class GameOverMenu : MonoBehaviour {
 		StartCoroutine(WaitAndShowAd(0.7f));
 	}
 	
-	public IEnumerator WaitAndShowAd(float deltaTime)
+	public IEnumerator WaitAndShowAd(float delay)
 	{
-		yield return new WaitForSeconds(deltaTime);
+		yield return new WaitForSeconds(delay);
 		GameData.OnFullScreenGiftAd();
 	}
 	
