@@ -230,7 +230,7 @@ public class ChooseLevelControl : MonoBehaviour {
 		if(count < 0)
 		gradeTextMesh.text = "0/30";
 		else
-		gradeTextMesh.text = GameData.CountPageGrades(currentPage).ToString() + "/30";
+		gradeTextMesh.text = count.ToString() + "/30";
 		gradeTextMesh.Commit();
 	}
 	

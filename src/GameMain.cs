@@ -167,8 +167,7 @@ public class GameMain : MonoBehaviour {
 			// The countdown stops while paused or after game over. The int cast truncates, so 12.9
 			// s shows as 12.
 			GameData.gameTime -= Time.deltaTime;
-			int time = (int)GameData.gameTime;
-			Timetext.text = "Time:" +time.ToString() + "s";	
+			Timetext.text = "Time:" +((int)GameData.gameTime).ToString() + "s";	
 			Timetext.Commit();
 		}
 		
